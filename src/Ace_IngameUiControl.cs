@@ -99,7 +99,6 @@ public class Ace_IngameUiControl : MonoBehaviour {
         {
             if (isGemeOver)
             {
-                // isGemeOver is not set in this class.
                 Application.LoadLevelAsync("splashscreen");
             }
             else if (Time.timeScale == 1)
@@ -236,6 +235,7 @@ public class Ace_IngameUiControl : MonoBehaviour {
         pausemenuparent.SetActive(false);
         SoundController.Static.muteSounds();
         ismenuactive = true;
+        isGemeOver = true;
         Invoke("lateDisplayAd",1);
     }
     void GameFinish()

@@ -55,6 +55,7 @@ public class Car : MonoBehaviour {
         // centerOfMass transform.
         m_rigidBody.centerOfMass = centerOfMass.localPosition;
         Static = this;
+        checkPointCount = 0;
         originalRotation = transform.rotation;
         carCam = Camera.main;
         originalCamFov = carCam.fieldOfView;
@@ -80,8 +81,7 @@ public class Car : MonoBehaviour {
         }
         else if (incoming.collider.name.Contains("LevelFinish"))
         {
-            // This tests the tag of this car's own object, not the collider that was hit.
-            if (gameObject.tag == "FinalFinish")
+            if (incoming.collider.gameObject.tag == "FinalFinish")
             {
                 Application.LoadLevel("splashscreen");
             }
@@ -116,8 +116,7 @@ public class Car : MonoBehaviour {
         // FallDowntoGround then restores it.
         m_rigidBody.isKinematic = true;
         Invoke("FallDowntoGround", 0.1f);
-        // More checkpoint triggers than entries still map to the last entry. The field is static,
-        // so it keeps its value across scene reloads.
+        // More checkpoint triggers than entries still map to the last entry.
         if (checkPointCount > GameController.Static.checkPoints.Length - 1)
         {
             checkPointCount = GameController.Static.checkPoints.Length - 1;

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -28,6 +29,15 @@ public abstract class Play : IDisposable
         {
             Program.Do(action);
         }
+    }
+
+    protected static Car car { get { return Car.Static; } }
+    protected static Ace_IngameUiControl ui { get { return Ace_IngameUiControl.Static; } }
+
+    // The lines printed so far that start with the prefix, without it: "sound: " or "ad: ".
+    protected string[] Printed(string prefix)
+    {
+        return printed.ToString().Split('\n').Where(line => line.StartsWith(prefix)).Select(line => line.Substring(prefix.Length).Trim()).ToArray();
     }
 
     public void Dispose()

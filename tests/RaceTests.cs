@@ -17,3 +17,13 @@ public class RaceTests : Play
         Assert.Equal(0.5f + 111.3f / 2000, ui.NitrousBar.fillAmount, 3);
     }
 }
+
+public class OutOfBoundsTests : Play
+{
+    [Fact]
+    public void AfterPlayAgainTheCarRespawnsAtTheLevelsStart()
+    {
+        Do("wait 1.1", "enter CheckPoint1", "wait 1.1", "enter CheckPoint2", "click PlayAgain", "wait 0.1", "hit Bounds");
+        Assert.Equal(0, car.transform.position.z);
+    }
+}
