@@ -146,13 +146,10 @@ public static class Program
         Add<Collider>("Container", 50);
         Transform checkPoint1 = Add<Collider>("CheckPoint1", 100).transform;
         Transform checkPoint2 = Add<Collider>("CheckPoint2", 200).transform;
+        GameObject finish = Add<Collider>("LevelFinish", 300).gameObject;
         if (scene == "Level2")
         {
-            Add<Collider>("LevelFinish", 300).gameObject.tag = "FinalFinish";
-        }
-        else
-        {
-            Add<Collider>("LevelFinish", 300);
+            finish.tag = "FinalFinish";
         }
         Add<GameController>("GameController").checkPoints = new[] { start, checkPoint1, checkPoint2 };
         Add<InputController>("InputController");
