@@ -112,6 +112,8 @@ public class Ace_IngameUiControl : MonoBehaviour {
                 Time.timeScale = (1);
                 pausemenuparent.SetActive(true);
                 Resumemenuparent.SetActive(false);
+                ismenuactive = false;
+                SoundController.Static.resetListner();
             }
 
         }

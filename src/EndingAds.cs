@@ -51,7 +51,7 @@ public class EndingAds : MonoBehaviour {
         if (col.gameObject.tag == "Untagged" || col.gameObject.tag == "Player" ) {
             runadds = true;
             // A kinematic parent body is no longer moved by physics, so the player stops.
-            if (col.transform.parent.GetComponent<Rigidbody>() != null) {
+            if (col.transform.parent != null && col.transform.parent.GetComponent<Rigidbody>() != null) {
                 col.transform.parent.GetComponent<Rigidbody>().isKinematic = true;
             }
             GameEndMenu.SetActive(true);

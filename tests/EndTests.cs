@@ -97,4 +97,14 @@ public class AdvertTests : Play
         Do("wait 0.04");
         Assert.Equal(new[] { "Heyzap video", "Heyzap interstitial", "Heyzap video", "Heyzap interstitial", "AdMob interstitial" }, Printed("ad: "));
     }
+
+    [Fact]
+    public void AColliderAtTheSceneRootEnteringTheEndTriggerShowsItsMenu()
+    {
+        Do("wait 0.02");
+        Engine.Find("EndTrigger").SendMessage("OnTriggerEnter", Engine.Find("Container").GetComponent<Collider>());
+        Do("wait 0.02");
+        Assert.True(Engine.Find("EndMenu").activeSelf);
+        Assert.False(Engine.Find("HUD").activeSelf);
+    }
 }

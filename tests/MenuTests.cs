@@ -21,6 +21,10 @@ public class MenuTests : Play
         Assert.True(ui.Resumemenuparent.activeSelf);
         Do("press Escape", "wait 0.02");
         Assert.Equal(1, Time.timeScale);
+        ui.nitrousEnergy = 0.5f;
+        Do("click Pause", "press Escape", "wait 0.04");
+        Assert.Equal(1, AudioListener.volume);
+        Assert.True(ui.NitrousBar.fillAmount > 0.5f);
     }
 
     [Fact]
