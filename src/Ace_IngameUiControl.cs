@@ -94,7 +94,7 @@ public class Ace_IngameUiControl : MonoBehaviour {
     void LateUpdate()
     {
         Time_IngameCount();
-        NuberofChancesDisplay();
+        NumberOfChancesDisplay();
         if (Input.GetKeyDown(KeyCode.Escape))
         {
             if (isGemeOver)
@@ -227,7 +227,7 @@ public class Ace_IngameUiControl : MonoBehaviour {
         Score.text = string.Empty+ingamescore;
     }
    
-    void NuberofChancesDisplay()
+    void NumberOfChancesDisplay()
     {
         chances.text = string.Empty + chancesCount;
     }
