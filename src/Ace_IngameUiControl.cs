@@ -103,13 +103,13 @@ public class Ace_IngameUiControl : MonoBehaviour {
             }
             else if (Time.timeScale == 1)
             {
-                Time.timeScale = (0);
+                Time.timeScale = 0;
                 pausemenuparent.SetActive(false);
                 Resumemenuparent.SetActive(true);
             }
             else if (Time.timeScale == 0)
             {
-                Time.timeScale = (1);
+                Time.timeScale = 1;
                 pausemenuparent.SetActive(true);
                 Resumemenuparent.SetActive(false);
                 ismenuactive = false;
@@ -192,7 +192,7 @@ public class Ace_IngameUiControl : MonoBehaviour {
                
                     // This takes the next build index, so levels must sit in race order in the
                     // build settings.
-                    Application.LoadLevel((Application.loadedLevel) + 1);
+                    Application.LoadLevel(Application.loadedLevel + 1);
                     Resumemenuparent.SetActive(false);
                         SoundController.Static.PlayClickSound();
                         ismenuactive = false;
@@ -272,8 +272,7 @@ public class Ace_IngameUiControl : MonoBehaviour {
         // For example, 75.25 s shows "1M:  15S:  250Ms". Only the minutes part of the TimeSpan is
         // shown, so hours are dropped.
         TimeSpan t = TimeSpan.FromSeconds(Time.timeSinceLevelLoad - startGameTime);
-        string answer = string.Format("{0}:  {1}:  {2}", t.Minutes+"M", t.Seconds +"S", t.Milliseconds + "Ms");
-        Score.text = string.Empty + answer;
+        Score.text = string.Format("{0}:  {1}:  {2}", t.Minutes+"M", t.Seconds +"S", t.Milliseconds + "Ms");
     }
     bool doOnce;
     public void GameFinishMenuActive()
